@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays a named clip of an Animation forward or backward. A speed of -1 runs the clip backward.
+/// </summary>
+public class ReverseAnimationPlay : MonoBehaviour
+{
+    public Animation animationToPlayReversed;
+    public string animationName;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    public void setPlaySpeedReversed()
+    {
+        // animationName must match a clip on the Animation. Otherwise the indexer returns null.
+        animationToPlayReversed[animationName].speed = -1;
+    }
+
+    public void setPlaySpeedNormal()
+    {
+        animationToPlayReversed[animationName].speed = 1;
+    }
+
+    public void playReversed()
+    {
+        animationToPlayReversed[animationName].speed = -1;
+        animationToPlayReversed.Play();
+    }
+
+    public void playNormal()
+    {
+        animationToPlayReversed[animationName].speed = 1;
+        animationToPlayReversed.Play();
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
