@@ -181,7 +181,7 @@ public class PlayerController : MonoBehaviour
     {
         // Downward speed is capped at 100, while upward speed is capped at maxSpeedY.
         rb.velocity = new Vector2(Mathf.Clamp(rb.velocity.x, -maxSpeedX, maxSpeedX), Mathf.Clamp(rb.velocity.y, -100.0f, maxSpeedY));
-        Mathf.Clamp(rb.angularVelocity, -maxSpinSpeed, maxSpinSpeed);
+        rb.angularVelocity = Mathf.Clamp(rb.angularVelocity, -maxSpinSpeed, maxSpinSpeed);
     }
 
     /// <summary>

@@ -99,7 +99,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void airSpinClearsTheSpinFirstAndWaitsForItsCooldownInTheAir()
+    public void airSpinClearsTheSpinFirstWaitsForItsCooldownInTheAirAndIsCapped()
     {
         Level level = play("key S", "step 1");
         Assert.Equal(10, ball(level).angularVelocity, 3);
@@ -113,6 +113,12 @@ public class LevelTests
 
         level = play("hit Ground", "key S", "step 1");
         Assert.Equal(0, ball(level).angularVelocity);
+
+        level = play();
+        level.find("Ball").GetComponent<PlayerController>().spinPower = 5000;
+        level.handle("key S");
+        level.handle("step 1");
+        Assert.Equal(20, ball(level).angularVelocity);
     }
 
     [Fact]
