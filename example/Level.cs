@@ -147,25 +147,23 @@ public class Level
                     for (int i = int.Parse(words[1]); i > 0; i--)
                         step();
                     break;
-                case "send":
-                    if (!find(words[1]))
-                        return "skipped: no object " + words[1];
-                    find(words[1]).SendMessage(words[2], words.Length > 3 ? argument(words[3]) : null);
-                    break;
                 default:
-                    if (!contactMessages.TryGetValue(words[0], out string message))
+                    bool isSend = words[0] == "send";
+                    if (!contactMessages.TryGetValue(words[0], out string message) && !isSend)
                         return "skipped: unknown event " + line;
                     GameObject other = find(words[1]), ball = find("Ball");
                     if (!other)
                         return "skipped: no object " + words[1];
-                    if (message.StartsWith("OnTrigger"))
-                    {
+                    if (isSend)
+                        other.SendMessage(words[2], words.Length > 3 ? argument(words[3]) : null);
+                    else if (message.StartsWith("OnTrigger"))
                         other.SendMessage(message, ball.GetComponent<Collider2D>());
-                        break;
+                    else
+                    {
+                        Vector2 contact = new Vector2(other.transform.position.x, other.transform.position.y);
+                        other.SendMessage(message, new Collision2D(ball, contact));
+                        ball.SendMessage(message, new Collision2D(other, contact));
                     }
-                    Vector2 contact = new Vector2(other.transform.position.x, other.transform.position.y);
-                    other.SendMessage(message, new Collision2D(ball, contact));
-                    ball.SendMessage(message, new Collision2D(other, contact));
                     break;
             }
         }

@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine, not the engine: the objects, components, input, time, log and
-// UI text that the scripts in src/ call, doing their small work so that the scripts can run outside Unity.
+// UI text that the scripts in src/ call, each doing its small work so that they run outside Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
