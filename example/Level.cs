@@ -30,12 +30,13 @@ public class Level
     public Level()
     {
         Input.reset();
-        // In Start order: the Press is reset by the GameController's Start, so it comes first.
+        // Start runs in list order. The engine sets no order, so here the GameController's Start
+        // resets the Press before the Press's own Start.
         foreach ((string name, float x, float y) in new[] {
             ("Start", 0f, 1f), ("Checkpoint1", 10f, 1f), ("Checkpoint2", 20f, 3f), ("DeathZone", 15f, -10f),
-            ("Goal", 40f, 1f), ("Crusher", 25f, 2f), ("PressZone", 25f, 1f), ("Press", 25f, 4f), ("Door", 35f, 1f),
+            ("Goal", 40f, 1f), ("Crusher", 25f, 2f), ("PressZone", 25f, 1f), ("Door", 35f, 1f),
             ("Ground", 0f, 0f), ("Wall", 2f, 1f), ("TimerText", 0f, 0f), ("TiltText", 0f, 0f), ("JumpButton", 0f, 0f),
-            ("SpinButton", 0f, 0f), ("Ball", 0f, 2f), ("Pod", 0f, 2f), ("Camera", 0f, 2f) })
+            ("SpinButton", 0f, 0f), ("Ball", 0f, 2f), ("Pod", 0f, 2f), ("Camera", 0f, 2f), ("Press", 25f, 4f) })
         {
             GameObject o = new GameObject(name);
             o.transform.position = new Vector3(x, y, 0);
@@ -122,6 +123,12 @@ public class Level
             if (body)
                 body.moveBody();
         }
+        frame();
+    }
+
+    // A rendered frame with no physics step.
+    void frame()
+    {
         sendAll("Update");
         sendAll("LateUpdate");
         Input.endStep();
@@ -146,6 +153,10 @@ public class Level
                 case "step":
                     for (int i = int.Parse(words[1]); i > 0; i--)
                         step();
+                    break;
+                case "frame":
+                    for (int i = int.Parse(words[1]); i > 0; i--)
+                        frame();
                     break;
                 default:
                     bool isSend = words[0] == "send";

@@ -122,12 +122,17 @@ public class GameController : MonoBehaviour
             hardResetCounter = 0;
         }
     }
-    void FixedUpdate()
+    // A key-down lasts one rendered frame, which may run no physics step, so it is read here.
+    void Update()
     {
         if(Input.GetKeyDown(KeyCode.R))
         {
             resetGame(true);
         }
+    }
+
+    void FixedUpdate()
+    {
         //camera
         if(Math.Abs(playerRigidBody.velocity.x) > (playerController.maxManualSpeed + 2.0f))
         {

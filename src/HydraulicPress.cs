@@ -13,8 +13,9 @@ public class HydraulicPress : MonoBehaviour, IResettableObject, ITriggableObject
 
     Vector3 startPosition;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any Start, so the start position is kept before the GameController's
+    // Start resets the press.
+    void Awake()
     {
         this.startPosition = this.transform.position;
     }

@@ -86,18 +86,30 @@ public class PlayerController : MonoBehaviour
         }
 
 
-        // S spins with positive torque and W with negative torque. The touch buttons set the same
-        // direction through androidTrySpin.
-        if(Input.GetKeyDown(KeyCode.S) || spinPressedDirection == 1) {
+        // The touch buttons spin through androidTrySpin. The S and W keys are read in Update.
+        if(spinPressedDirection == 1) {
             trySpin(1);
         }
 
-        if(Input.GetKeyDown(KeyCode.W) || spinPressedDirection == -1) {
+        if(spinPressedDirection == -1) {
             trySpin(-1);
         }
 
         processTimers();
         restrictValues();
+    }
+
+    // A key-down lasts one rendered frame, which may run no physics step. S spins with positive
+    // torque and W with negative torque.
+    void Update()
+    {
+        if(Input.GetKeyDown(KeyCode.S)) {
+            trySpin(1);
+        }
+
+        if(Input.GetKeyDown(KeyCode.W)) {
+            trySpin(-1);
+        }
     }
 
     void OnCollisionEnter2D(Collision2D collision)

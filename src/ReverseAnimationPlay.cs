@@ -28,13 +28,16 @@ public class ReverseAnimationPlay : MonoBehaviour
     public void playReversed()
     {
         animationToPlayReversed[animationName].speed = -1;
-        animationToPlayReversed.Play();
+        // From the rewound state, the clip runs back from its end.
+        if(animationToPlayReversed[animationName].time == 0)
+            animationToPlayReversed[animationName].time = animationToPlayReversed[animationName].length;
+        animationToPlayReversed.Play(animationName);
     }
 
     public void playNormal()
     {
         animationToPlayReversed[animationName].speed = 1;
-        animationToPlayReversed.Play();
+        animationToPlayReversed.Play(animationName);
     }
     // Update is called once per frame
     void Update()

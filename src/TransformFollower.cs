@@ -19,7 +19,8 @@ public class TransformFollower : MonoBehaviour
     void Start()
     {
         // Starts on the target without the offset. The X offset is then eased in.
-        transform.position = target.transform.position;
+        if (target != null)
+            transform.position = target.transform.position;
     }
 
     void FixedUpdate()

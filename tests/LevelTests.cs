@@ -27,6 +27,7 @@ public class LevelTests
         Level level = play();
         Assert.Equal(position(level, "Start"), position(level, "Ball"));
         Assert.Equal(new Vector2(0, 0), ball(level).velocity);
+        Assert.Equal(new Vector3(25, 4, 0), position(level, "Press"));
         Assert.Equal(0, animation(level, "Press")["press"].time);
         Assert.False(animation(level, "Press").isPlaying);
         Assert.IsType<Touchable>(level.find("JumpButton").GetComponent<Text>());
@@ -101,7 +102,8 @@ public class LevelTests
     [Fact]
     public void airSpinClearsTheSpinFirstWaitsForItsCooldownInTheAirAndIsCapped()
     {
-        Level level = play("key S", "step 1");
+        // A key that goes down in a frame with no physics step still spins.
+        Level level = play("key S", "frame 1");
         Assert.Equal(10, ball(level).angularVelocity, 3);
         level.handle("key W");
         level.handle("step 1");
@@ -117,7 +119,8 @@ public class LevelTests
         level = play();
         level.find("Ball").GetComponent<PlayerController>().spinPower = 5000;
         level.handle("key S");
-        level.handle("step 1");
+        // The cap holds from the next physics step.
+        level.handle("step 2");
         Assert.Equal(20, ball(level).angularVelocity);
     }
 
@@ -171,10 +174,12 @@ public class LevelTests
     [Fact]
     public void hardResetClearsCheckpointsTimerAndPress()
     {
-        Level level = play("enter Checkpoint1", "enter PressZone", "step 2", "key R", "step 1");
+        // R goes down in a frame with no physics step.
+        Level level = play("enter Checkpoint1", "enter PressZone", "step 2", "key R", "frame 1");
         Assert.Equal(position(level, "Start"), position(level, "Ball"));
-        Assert.Equal("0:00:02", text(level, "TimerText"));
         Assert.Equal(0, animation(level, "Press")["press"].time);
+        level.handle("step 1");
+        Assert.Equal("0:00:02", text(level, "TimerText"));
         level.handle("enter DeathZone");
         Assert.Equal(position(level, "Start"), position(level, "Ball"));
 
@@ -246,10 +251,25 @@ public class LevelTests
         Assert.Equal(0.06f, animation(level, "Door")["open"].time, 3);
         level.handle("step 10");
         Assert.Equal(0, animation(level, "Door")["open"].time);
+
+        // Reversed from the rewound state, the clip runs back from its end.
+        level.handle("send Door playReversed");
+        level.handle("step 2");
+        Assert.Equal(0.06f, animation(level, "Door")["open"].time, 3);
+        Assert.True(animation(level, "Door").isPlaying);
         level.handle("send Door setPlaySpeedNormal");
         Assert.Equal(1, animation(level, "Door")["open"].speed);
         level.handle("send Door setPlaySpeedReversed");
         Assert.Equal(-1, animation(level, "Door")["open"].speed);
+
+        // The named clip plays, not the Animation's first one.
+        level = play();
+        animation(level, "Door").AddClip(new AnimationClip { length = 0.1f }, "close");
+        level.find("Door").GetComponent<ReverseAnimationPlay>().animationName = "close";
+        level.handle("send Door playNormal");
+        level.handle("step 1");
+        Assert.Equal(0.02f, animation(level, "Door")["close"].time, 3);
+        Assert.Equal(0, animation(level, "Door")["open"].time);
     }
 
     [Fact]

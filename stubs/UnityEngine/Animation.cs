@@ -45,6 +45,11 @@ namespace UnityEngine
         public void Play() => defaultState.playing = true;
 
         /// <summary>
+        /// Plays the named clip from where its time stands.
+        /// </summary>
+        public void Play(string animation) => states[animation].playing = true;
+
+        /// <summary>
         /// Stops every clip and rewinds it.
         /// </summary>
         public void Stop()

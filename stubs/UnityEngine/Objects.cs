@@ -114,7 +114,7 @@ namespace UnityEngine
     {
         public static float fixedDeltaTime = 0.02f;
 
-        // Each frame here is one fixed step.
+        // Each frame here lasts one fixed step.
         public static float deltaTime => fixedDeltaTime;
     }
 
@@ -128,7 +128,7 @@ namespace UnityEngine
 
     /// <summary>
     /// What the scripts read is set by the host: a key that goes down reads as down for that one
-    /// step and as held until it is released.
+    /// frame and as held until it is released.
     /// </summary>
     public static class Input
     {
