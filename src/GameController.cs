@@ -145,7 +145,7 @@ public class GameController : MonoBehaviour
 
         // The signed fraction of top speed. At velocity.x -5 with maxSpeedX 10, the result is
         // -0.5.
-        cameraManager.offsetPercent = (float) Math.Abs(playerRigidBody.velocity.x / playerController.maxSpeedX) * ((playerRigidBody.velocity.x < 0) ? -1 : 1);
+        cameraManager.offsetPercent = Math.Abs(playerRigidBody.velocity.x / playerController.maxSpeedX) * ((playerRigidBody.velocity.x < 0) ? -1 : 1);
 
 
         if(timeStarted && !timeStopped)
@@ -154,9 +154,8 @@ public class GameController : MonoBehaviour
             // Shows minutes:seconds:hundredths. For 75.456 s, the display is "1:15:45".
             int min = (int) (levelTime/60) % 60;
             int sek = (int) (levelTime % 60);
-            int mek = ((int) (levelTime*1000) % 1000)/10;
-            string mekString = mek.ToString("D2");
-            timerText.text = min.ToString("D1") + ":" + sek.ToString("D2") + ":" + mekString;
+            int hundredths = ((int) (levelTime*1000) % 1000)/10;
+            timerText.text = min.ToString("D1") + ":" + sek.ToString("D2") + ":" + hundredths.ToString("D2");
         }
     }
 }
