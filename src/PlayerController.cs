@@ -129,7 +129,6 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private bool hitBottom(Collision2D collision)
     {
-        Collider2D col = collision.collider;
         Vector3 contactPoint = collision.contacts[0].point; 
         Vector3 center = GetComponent<CircleCollider2D>().bounds.center; 
 

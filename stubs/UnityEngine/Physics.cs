@@ -34,18 +34,16 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A contact as one body sees it: gameObject and collider are the other body's.
+    /// A contact as one body sees it: gameObject is the other body's.
     /// </summary>
     public class Collision2D
     {
         public GameObject gameObject { get; }
-        public Collider2D collider { get; }
         public ContactPoint2D[] contacts { get; }
 
         public Collision2D(GameObject other, Vector2 point)
         {
             gameObject = other;
-            collider = other.GetComponent<Collider2D>();
             contacts = new[] { new ContactPoint2D { point = point } };
         }
     }
